@@ -1,0 +1,8 @@
+using System;
+using Volo.Abp.Domain.Repositories;
+
+namespace IxvoLio.Abp.Wechat;
+
+public interface IUserExtensionRepository : IRepository<UserExtension, Guid>
+{
+}
